@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ZallaNix.Tests
+{
+    /// <summary>
+    /// One UI thread with a message loop for every test, the way Program.Main runs the forms,
+    /// and a watcher that answers the modal windows (MessageBox, Settings) the code opens.
+    /// </summary>
+    public static class Ui
+    {
+        static readonly Form host;
+
+        static Ui()
+        {
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Form created = null;
+            Thread thread = new Thread(() =>
+            {
+                created = new Form();
+                IntPtr handle = created.Handle;
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+            host = created;
+        }
+
+        public static T Run<T>(Func<T> work)
+        {
+            return (T)host.Invoke(work);
+        }
+
+        public static void Run(Action work)
+        {
+            host.Invoke(work);
+        }
+
+        public static void Post(Action work)
+        {
+            host.BeginInvoke(work);
+        }
+
+        /// <summary>Waits for a window whose type is named typeName, hands it to answer on the UI thread.</summary>
+        public static Form WaitForForm(string typeName, int seconds = 30)
+        {
+            DateTime until = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < until)
+            {
+                Form found = Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible));
+                if (found != null)
+                    return found;
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException("no " + typeName + " window appeared");
+        }
+
+        /// <summary>Waits for the next MessageBox, answers it and returns its text.</summary>
+        public static string AnswerMessage(DialogResult answer = DialogResult.OK, int seconds = 30)
+        {
+            Form box = WaitForForm("MessageBoxForm", seconds);
+            string text = Run(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+            Run(() => { box.DialogResult = answer; });
+            return text;
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static void SetField(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
+        }
+
+        public static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+        }
+
+        /// <summary>A Login as Program.Main creates it, its saved files kept in a folder of the test's own.</summary>
+        public static Login NewLogin(string dataFolder, Action<Login> beforeShow = null)
+        {
+            return Run(() =>
+            {
+                Login login = new Login();
+                SetField(login, "path", dataFolder);
+                if (beforeShow != null)
+                    beforeShow(login);
+                login.Show();
+                return login;
+            });
+        }
+
+        public static void Close(Form form)
+        {
+            Run(() => { form.Hide(); form.Dispose(); });
+        }
+
+        public static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "zallanix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+    }
+}
