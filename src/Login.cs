@@ -7,6 +7,7 @@ using Spire.Pdf;
 using Spire.Pdf.Graphics;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -46,9 +47,9 @@ namespace ZallaNix
         int QuantityCopy = 0;
         string Label_path = string.Empty;
         int PrintSuccessError = -1;
-        string OSOCompanyConnectionURL = "https://printconnect.example/";
-        string OSOConnectionURL = "https://printconnect.example/";
-        string SignalRConnectionURL = "https://printconnect.example/";
+        string OSOCompanyConnectionURL = ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://printconnect.example/";
+        string OSOConnectionURL = ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://printconnect.example/";
+        string SignalRConnectionURL = ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://printconnect.example/";
         List<CompanyMaster> lst_CompanyMaster = new List<CompanyMaster>();
 
         #endregion
@@ -571,6 +572,7 @@ namespace ZallaNix
                     responseStream = httpResponse.GetResponseStream();
                     StreamReader streamReader = new StreamReader(responseStream, encoding, true);
                     strResult = streamReader.ReadToEnd();
+                    httpResponse.Close();
                 }
                 return strResult;
             }

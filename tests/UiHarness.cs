@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -16,39 +17,60 @@ namespace ZallaNix.Tests
     /// </summary>
     public static class Ui
     {
-        static readonly Form host;
+        static Form host;
+        static Thread uiThread;
 
-        static Ui()
+        /// <summary>False once Application.Exit ended the UI thread's message loop.</summary>
+        public static bool Running
         {
+            get { return uiThread.IsAlive; }
+        }
+
+        /// <summary>The UI thread's window; started again after a test's Application.Exit ended it.</summary>
+        static Form Host
+        {
+            get
+            {
+                if (host == null || !uiThread.IsAlive)
+                    host = StartUiThread();
+                return host;
+            }
+        }
+
+        static Form StartUiThread()
+        {
+            // Each test's Login leaves its hub connection open (Login never stops one), and each holds
+            // one of the two connections to the service that the framework allows by default.
+            ServicePointManager.DefaultConnectionLimit = 32;
             ManualResetEvent ready = new ManualResetEvent(false);
             Form created = null;
-            Thread thread = new Thread(() =>
+            uiThread = new Thread(() =>
             {
                 created = new Form();
                 IntPtr handle = created.Handle;
                 ready.Set();
                 Application.Run();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
+            uiThread.SetApartmentState(ApartmentState.STA);
+            uiThread.IsBackground = true;
+            uiThread.Start();
             ready.WaitOne();
-            host = created;
+            return created;
         }
 
         public static T Run<T>(Func<T> work)
         {
-            return (T)host.Invoke(work);
+            return (T)Host.Invoke(work);
         }
 
         public static void Run(Action work)
         {
-            host.Invoke(work);
+            Host.Invoke(work);
         }
 
         public static void Post(Action work)
         {
-            host.BeginInvoke(work);
+            Host.BeginInvoke(work);
         }
 
         /// <summary>Waits for a window whose type is named typeName, hands it to answer on the UI thread.</summary>
@@ -63,6 +85,17 @@ namespace ZallaNix.Tests
                 Thread.Sleep(50);
             }
             throw new TimeoutException("no " + typeName + " window appeared");
+        }
+
+        public static void WaitUntil(Func<bool> condition, int seconds = 30)
+        {
+            DateTime until = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > until)
+                    throw new TimeoutException("condition not met");
+                Thread.Sleep(50);
+            }
         }
 
         /// <summary>Waits for the next MessageBox, answers it and returns its text.</summary>
@@ -90,17 +123,13 @@ namespace ZallaNix.Tests
         }
 
         /// <summary>A Login as Program.Main creates it, its saved files kept in a folder of the test's own.</summary>
-        public static Login NewLogin(string dataFolder, Action<Login> beforeShow = null)
+        public static Login NewLogin(string dataFolder)
         {
-            return Run(() =>
-            {
-                Login login = new Login();
-                SetField(login, "path", dataFolder);
-                if (beforeShow != null)
-                    beforeShow(login);
-                login.Show();
-                return login;
-            });
+            Login login = Run(() => new Login());
+            SetField(login, "path", dataFolder);
+            // Posted: a saved sign-in runs from Shown and keeps the UI thread in Settings' ShowDialog.
+            Post(() => login.Show());
+            return login;
         }
 
         public static void Close(Form form)

@@ -1,0 +1,212 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using MetroFramework.Controls;
+using Newtonsoft.Json;
+using PrintService;
+using Xunit;
+using ZallaNix.Model;
+
+namespace ZallaNix.Tests
+{
+    /// <summary>Sign-in, companies, Settings, tray and watchdog against the print service stand-in.</summary>
+    public class ServiceTests : IDisposable
+    {
+        protected readonly PrintServer server;
+        protected readonly string folder = Ui.NewFolder();
+        protected Login login;
+
+        public ServiceTests()
+        {
+            server = new PrintServer(64551, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.json"), null);
+            server.Start();
+        }
+
+        public void Dispose()
+        {
+            if (login != null)
+                Ui.Close(login);
+            server.Dispose();
+        }
+
+        protected string SavedFile(string name)
+        {
+            return Path.Combine(folder, "Temp", "TempData", name);
+        }
+
+        protected void SignIn(string email, string password, bool remember = true)
+        {
+            login = login ?? Ui.NewLogin(folder);
+            Ui.Run(() =>
+            {
+                Ui.Field<MetroTextBox>(login, "txtEmail").Text = email;
+                Ui.Field<MetroTextBox>(login, "txtpassword").Text = password;
+                Ui.Field<CheckBox>(login, "Remindme").Checked = remember;
+            });
+            Ui.Post(() => Ui.Field<Button>(login, "btnlogin").PerformClick());
+        }
+
+        /// <summary>Waits for the Settings window, returns its status and closes it.</summary>
+        protected string CloseSettings()
+        {
+            Form settings = Ui.WaitForForm("Settings");
+            string status = Ui.Run(() => { Application.DoEvents(); return Ui.Field<Label>(settings, "lblStatus").Text; });
+            Ui.Run(() => settings.Close());
+            return status;
+        }
+
+        /// <summary>Waits for the sign-in to finish after Settings closed: tray menu, then watchdog.</summary>
+        protected void WaitForWatchdog()
+        {
+            Ui.WaitUntil(() => Ui.Field<bool>(login, "isTimerStarted"));
+        }
+
+        protected void SignedInAsOne()
+        {
+            server.MarkPaid(11);
+            SignIn("one@example.com", "secret1");
+            Assert.Equal("Connected", CloseSettings());
+            WaitForWatchdog();
+        }
+
+        [Theory]
+        [InlineData("nobody@example.com", "secret1", "Invalid Email and Password")]
+        [InlineData("one@example.com", "wrong", "Invalid Email and Password")]
+        [InlineData("new@example.com", "secret3", "Account has not been activated")]
+        [InlineData("one@example.com", "secret1", "Please Subscribe and try again")]
+        public void SignInAnswersShowTheirMessage(string email, string password, string expected)
+        {
+            SignIn(email, password);
+            Assert.Equal(expected, Ui.AnswerMessage());
+            Assert.False(File.Exists(SavedFile("bindetail.xml")));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OneCompanySavesCredentialsRegistersPrintersAndOpensSettings(bool remember)
+        {
+            server.MarkPaid(11);
+            SignIn("one@example.com", "secret1", remember);
+            Assert.Equal("Connected", CloseSettings());
+
+            string connectionId = Ui.Field<string>(login, "strConnectionId");
+            Assert.False(string.IsNullOrEmpty(connectionId));
+            Assert.Contains(server.Records, r => r.StartsWith("printers 1/11 on " + Environment.MachineName) && r.EndsWith("connection " + connectionId + ")"));
+            Assert.True(File.Exists(SavedFile("bindetail.xml")));
+            Assert.Equal(remember, File.Exists(SavedFile("ReminDetial.xml")));
+            WaitForWatchdog();
+            Assert.False(Ui.Run(() => login.Visible));
+            Assert.Equal(new[] { "Settings", "Exit" }, Ui.Run(() => Ui.Field<NotifyIcon>(login, "Notifi").ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray()));
+        }
+
+        [Fact]
+        public void TwoCompaniesShowTheListAndChoosingOneSignsIn()
+        {
+            server.MarkPaid(22);
+            SignIn("two@example.com", "secret2");
+            ListBox list = Ui.Field<ListBox>(login, "listView1");
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "panel5").Visible && list.Items.Count == 2));
+            Assert.Equal(new[] { "North Depot", "South Depot" }, Ui.Run(() => list.Items.Cast<string>().ToArray()));
+
+            Ui.Post(() => list.SelectedIndex = 0);
+            Assert.Equal("Please Subscribe and try again", Ui.AnswerMessage());
+            Ui.Post(() => list.SelectedIndex = 1);
+            Assert.Equal("Connected", CloseSettings());
+            Assert.Contains(server.Records, r => r.StartsWith("printers 2/22 on "));
+        }
+
+        [Fact]
+        public void SignOutGoesBackToTheSignInPanel()
+        {
+            server.MarkPaid(21);
+            SignIn("two@example.com", "secret2");
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "panel5").Visible));
+            Ui.Post(() => Ui.Field<Button>(login, "btnSignOut").PerformClick());
+            Assert.Equal("Are you sure, do you want to sign out", Ui.AnswerMessage(DialogResult.Yes));
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "Logopanel").Visible));
+            Assert.False(Ui.Run(() => Ui.Field<Panel>(login, "panel5").Visible));
+            Assert.False(File.Exists(SavedFile("bindetail.xml")));
+        }
+
+        [Fact]
+        public void AnotherMachineKeepsTheCompany()
+        {
+            server.MarkPaid(11);
+            PrinterDetails other = new PrinterDetails { UserId = 1, CompanyID = 11, Machinename = "OTHER-PC", PrinterNames = "Office" };
+            using (HttpClient client = new HttpClient())
+                client.PostAsync(server.BaseUrl + "api/InsertPrinterDetails/", new StringContent(JsonConvert.SerializeObject(other), Encoding.UTF8, "application/json")).Wait();
+            SignIn("one@example.com", "secret1");
+            Assert.Equal("Already logged in with another machine disconnect and try again", Ui.AnswerMessage());
+        }
+
+        [Fact]
+        public void SavedSignInSignsInByItselfAtStart()
+        {
+            server.MarkPaid(11);
+            Directory.CreateDirectory(Path.GetDirectoryName(SavedFile("bindetail.xml")));
+            LoginDetails details = new LoginDetails { Username = Encryption.Encrypt("one@example.com", "OSO"), Password = Encryption.Encrypt("secret1", "OSO") };
+            using (FileStream file = File.OpenWrite(SavedFile("bindetail.xml")))
+                new XmlSerializer(typeof(LoginDetails)).Serialize(file, details);
+            login = Ui.NewLogin(folder);
+            Assert.Equal("Connected", CloseSettings());
+            Assert.Contains(server.Records, r => r.StartsWith("printers 1/11 "));
+        }
+
+        [Fact]
+        public void SettingsShowsStatusAndUpdatesPrinters()
+        {
+            SignedInAsOne();
+            Ui.Run(() => login.SettingApp_Click(null, EventArgs.Empty));
+            Form settings = Ui.WaitForForm("Settings");
+            Assert.Equal("Connected", Ui.Run(() => Ui.Field<Label>(settings, "lblStatus").Text));
+            int registered = server.Records.Count(r => r.StartsWith("printers 1/11 "));
+            Ui.Post(() => Ui.Field<Button>(settings, "btnUpdatePrinters").PerformClick());
+            Assert.Equal("Printers updated successfully", Ui.AnswerMessage());
+            Assert.Equal(registered + 1, server.Records.Count(r => r.StartsWith("printers 1/11 ")));
+            Ui.Run(() => settings.Close());
+
+            // What Deactivate does before Application.Restart, which would restart the test host.
+            Ui.Run(() => login.DecativateUtility("1", "11", server.BaseUrl));
+            Assert.Equal("0", Ui.Run(() => login.SettingonLoad("1", "11", server.BaseUrl)));
+            Assert.False(File.Exists(SavedFile("bindetail.xml")));
+        }
+
+        [Fact]
+        public void WatchdogReconnectsOnlyWhenTheServiceLostTheClient()
+        {
+            SignedInAsOne();
+            Ui.Call(login, "OnTimedEvent", null, null);
+            Assert.DoesNotContain(server.Requests, r => r.StartsWith("/api/ReconnectSignalRConnection/"));
+
+            Ui.Run(() => login.HTTPwebrequestProcess(server.BaseUrl + "api/DisconnectClient/1/11"));
+            Ui.Call(login, "OnTimedEvent", null, null);
+            string reconnect = server.Requests.Single(r => r.StartsWith("/api/ReconnectSignalRConnection/1/11/"));
+            Assert.Equal(Ui.Field<string>(login, "strConnectionId"), reconnect.Split('/').Last());
+        }
+
+        [Fact]
+        public void CaughtErrorReachesTheServiceLog()
+        {
+            login = Ui.NewLogin(folder);
+            Ui.Run(() => login.HTTPwebrequestProcess(server.BaseUrl + "api/Missing"));
+            Assert.Contains(server.Records, r => r.StartsWith("log HTTPwebrequestProcess()" + server.BaseUrl + "api/Missing: ") && r.Contains("404"));
+        }
+
+        [Fact]
+        public void TrayExitTellsTheServiceAndForgetsTheSignIn()
+        {
+            SignedInAsOne();
+            Ui.Run(() => login.ExitApp_Click(null, EventArgs.Empty));
+            Ui.WaitUntil(() => !Ui.Running);
+            Assert.Contains("/api/DisconnectClient/1/11", server.Requests);
+            Assert.False(File.Exists(SavedFile("bindetail.xml")));
+            login = null;
+        }
+    }
+}
