@@ -981,7 +981,8 @@ namespace ZallaNix
                         gr.ScaleTransform(2, 2); // Scaling by factor of 2
                         gr.DrawImage(image1, new Rectangle(new Point(0, 0), image1.Size), new Rectangle(new Point(0, 0), image1.Size), GraphicsUnit.Pixel);
                     }
-                    img.Save(path + "\\Temp\\TempImage" + filename + "\\" + filename + idx + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                    using (FileStream imageFile = File.Create(path + "\\Temp\\TempImage" + filename + "\\" + filename + idx + ".png"))
+                        img.Save(imageFile, System.Drawing.Imaging.ImageFormat.Png);
                     idx++;
                 }
 
@@ -1066,7 +1067,8 @@ namespace ZallaNix
                 float y = 0;
                 float width = (float)labelWidth;// Label Width
                 float height = (float)labelheight;// Label height
-                Image img = Image.FromFile(Label_path);
+                FileStream imageFile = File.OpenRead(Label_path);
+                Image img = Image.FromStream(imageFile);
                 if (width == 0)
                 {
                     Rectangle m = new Rectangle(ev.PageBounds.Left - (int)ev.PageSettings.HardMarginX, ev.PageBounds.Top - (int)ev.PageSettings.HardMarginY, ev.PageBounds.Width, ev.PageBounds.Height);
@@ -1080,6 +1082,7 @@ namespace ZallaNix
                     ev.Graphics.DrawImage(img, x, y, width, height);
                 }
                 img.Dispose();
+                imageFile.Dispose();
             }
             catch (Exception ex)
             {
@@ -1133,9 +1136,11 @@ namespace ZallaNix
 
         public static string SendImageToPrinter(int top, int left, string source)
         {
-            Bitmap bitmap = (Bitmap)Image.FromFile(source);
+            FileStream imageFile = File.OpenRead(source);
+            Bitmap bitmap = (Bitmap)Image.FromStream(imageFile);
             string result = SendImageToPrinter(top, left, bitmap);
             bitmap.Dispose();
+            imageFile.Dispose();
             return result;
         }
 
@@ -1170,7 +1175,7 @@ namespace ZallaNix
                             writer.Write(newByte);
                         }
                     }
-                    writer.Write("\n");
+                    writer.Write('\n');
                     writer.Flush();
                     imageStream.Position = 0;
                     return Encoding.GetEncoding(1252).GetString(imageStream.ToArray());
@@ -1240,7 +1245,8 @@ namespace ZallaNix
                             gr.ScaleTransform(2, 2); // Scaling by factor of 2
                             gr.DrawImage(image1, new Rectangle(new Point(0, 0), image1.Size), new Rectangle(new Point(0, 0), image1.Size), GraphicsUnit.Pixel);
                         }
-                        img.Save(path + "\\Temp\\TempImage" + filename + "\\" + filename + idx + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                        using (FileStream imageFile = File.Create(path + "\\Temp\\TempImage" + filename + "\\" + filename + idx + ".png"))
+                            img.Save(imageFile, System.Drawing.Imaging.ImageFormat.Png);
                         idx++;
                     }
 

@@ -3,77 +3,17 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using MetroFramework.Controls;
 using Newtonsoft.Json;
-using PrintService;
 using Xunit;
 using ZallaNix.Model;
 
 namespace ZallaNix.Tests
 {
     /// <summary>Sign-in, companies, Settings, tray and watchdog against the print service stand-in.</summary>
-    public class ServiceTests : IDisposable
+    public class ServiceTests : ServiceFixture
     {
-        protected readonly PrintServer server;
-        protected readonly string folder = Ui.NewFolder();
-        protected Login login;
-
-        public ServiceTests()
-        {
-            server = new PrintServer(64551, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.json"), null);
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            if (login != null)
-                Ui.Close(login);
-            server.Dispose();
-        }
-
-        protected string SavedFile(string name)
-        {
-            return Path.Combine(folder, "Temp", "TempData", name);
-        }
-
-        protected void SignIn(string email, string password, bool remember = true)
-        {
-            login = login ?? Ui.NewLogin(folder);
-            Ui.Run(() =>
-            {
-                Ui.Field<MetroTextBox>(login, "txtEmail").Text = email;
-                Ui.Field<MetroTextBox>(login, "txtpassword").Text = password;
-                Ui.Field<CheckBox>(login, "Remindme").Checked = remember;
-            });
-            Ui.Post(() => Ui.Field<Button>(login, "btnlogin").PerformClick());
-        }
-
-        /// <summary>Waits for the Settings window, returns its status and closes it.</summary>
-        protected string CloseSettings()
-        {
-            Form settings = Ui.WaitForForm("Settings");
-            string status = Ui.Run(() => { Application.DoEvents(); return Ui.Field<Label>(settings, "lblStatus").Text; });
-            Ui.Run(() => settings.Close());
-            return status;
-        }
-
-        /// <summary>Waits for the sign-in to finish after Settings closed: tray menu, then watchdog.</summary>
-        protected void WaitForWatchdog()
-        {
-            Ui.WaitUntil(() => Ui.Field<bool>(login, "isTimerStarted"));
-        }
-
-        protected void SignedInAsOne()
-        {
-            server.MarkPaid(11);
-            SignIn("one@example.com", "secret1");
-            Assert.Equal("Connected", CloseSettings());
-            WaitForWatchdog();
-        }
-
         [Theory]
         [InlineData("nobody@example.com", "secret1", "Invalid Email and Password")]
         [InlineData("one@example.com", "wrong", "Invalid Email and Password")]
