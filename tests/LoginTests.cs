@@ -1,9 +1,6 @@
-using System.IO;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using MetroFramework.Controls;
 using Xunit;
-using ZallaNix.Model;
 
 namespace ZallaNix.Tests
 {
@@ -43,15 +40,10 @@ namespace ZallaNix.Tests
         public void RememberedCredentialsFillTheFields()
         {
             string folder = Ui.NewFolder();
-            Directory.CreateDirectory(Path.Combine(folder, "Temp", "TempData"));
-            LoginDetails details = new LoginDetails();
-            details.Username = Encryption.Encrypt("ann@example.com", "OSO");
-            details.Password = Encryption.Encrypt("secret", "OSO");
-            using (FileStream file = File.OpenWrite(Path.Combine(folder, "Temp", "TempData", "ReminDetial.xml")))
-                new XmlSerializer(typeof(LoginDetails)).Serialize(file, details);
+            Ui.SaveCredentials(folder, "ReminDetial.xml", "ann@example.com", "secret");
 
             Login login = Ui.NewLogin(folder);
-            Ui.Run(() => Application.DoEvents());
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<MetroTextBox>(login, "txtEmail").Text) != "");
             Assert.Equal("ann@example.com", Ui.Run(() => Ui.Field<MetroTextBox>(login, "txtEmail").Text));
             Assert.Equal("secret", Ui.Run(() => Ui.Field<MetroTextBox>(login, "txtpassword").Text));
             Ui.Close(login);

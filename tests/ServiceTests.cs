@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Xunit;
 using ZallaNix.Model;
@@ -89,10 +88,7 @@ namespace ZallaNix.Tests
         public void SavedSignInSignsInByItselfAtStart()
         {
             server.MarkPaid(11);
-            Directory.CreateDirectory(Path.GetDirectoryName(SavedFile("bindetail.xml")));
-            LoginDetails details = new LoginDetails { Username = Encryption.Encrypt("one@example.com", "OSO"), Password = Encryption.Encrypt("secret1", "OSO") };
-            using (FileStream file = File.OpenWrite(SavedFile("bindetail.xml")))
-                new XmlSerializer(typeof(LoginDetails)).Serialize(file, details);
+            Ui.SaveCredentials(folder, "bindetail.xml", "one@example.com", "secret1");
             login = Ui.NewLogin(folder);
             Assert.Equal("Connected", CloseSettings());
             Assert.Contains(server.Records, r => r.StartsWith("printers 1/11 "));

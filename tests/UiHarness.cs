@@ -5,7 +5,9 @@ using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using Xunit;
+using ZallaNix.Model;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -135,6 +137,17 @@ namespace ZallaNix.Tests
         public static void Close(Form form)
         {
             Run(() => { form.Hide(); form.Dispose(); });
+        }
+
+        /// <summary>Saves credentials under folder\Temp\TempData the way LoginProcess saves them.</summary>
+        public static void SaveCredentials(string folder, string fileName, string email, string password)
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "Temp", "TempData"));
+            LoginDetails details = new LoginDetails();
+            details.Username = Encryption.Encrypt(email, "OSO");
+            details.Password = Encryption.Encrypt(password, "OSO");
+            using (FileStream file = File.OpenWrite(Path.Combine(folder, "Temp", "TempData", fileName)))
+                new XmlSerializer(typeof(LoginDetails)).Serialize(file, details);
         }
 
         public static string NewFolder()
