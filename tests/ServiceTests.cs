@@ -1,10 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Windows.Forms;
-using Newtonsoft.Json;
 using Xunit;
 using ZallaNix.Model;
 
@@ -78,8 +75,8 @@ namespace ZallaNix.Tests
         {
             server.MarkPaid(11);
             PrinterDetails other = new PrinterDetails { UserId = 1, CompanyID = 11, Machinename = "OTHER-PC", PrinterNames = "Office" };
-            using (HttpClient client = new HttpClient())
-                client.PostAsync(server.BaseUrl + "api/InsertPrinterDetails/", new StringContent(JsonConvert.SerializeObject(other), Encoding.UTF8, "application/json")).Wait();
+            login = Ui.NewLogin(folder);
+            Assert.Equal("10", login.InsertPrinterList(server.BaseUrl + "api/InsertPrinterDetails/", other));
             SignIn("one@example.com", "secret1");
             Assert.Equal("Already logged in with another machine disconnect and try again", Ui.AnswerMessage());
         }
