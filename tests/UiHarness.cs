@@ -75,18 +75,12 @@ namespace ZallaNix.Tests
             Host.BeginInvoke(work);
         }
 
-        /// <summary>Waits for a window whose type is named typeName, hands it to answer on the UI thread.</summary>
+        /// <summary>Waits for a visible window whose type is named typeName and returns it.</summary>
         public static Form WaitForForm(string typeName, int seconds = 30)
         {
-            DateTime until = DateTime.Now.AddSeconds(seconds);
-            while (DateTime.Now < until)
-            {
-                Form found = Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible));
-                if (found != null)
-                    return found;
-                Thread.Sleep(50);
-            }
-            throw new TimeoutException("no " + typeName + " window appeared");
+            Form found = null;
+            WaitUntil(() => (found = Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible))) != null, seconds);
+            return found;
         }
 
         public static void WaitUntil(Func<bool> condition, int seconds = 30)
