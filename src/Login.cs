@@ -33,8 +33,11 @@ namespace ZallaNix
         private int userId;
         private int CompanyId;
         string strConnectionId = string.Empty;
+        HubConnection hubConnection;
         bool isTimerStarted = false;
         bool IsRemindStartup = false;
+        [ThreadStatic]
+        static bool isWritingLog;
         string Printers_Name = string.Empty;
         string strIsThermal = string.Empty;
         string printJobId = string.Empty;
@@ -209,7 +212,7 @@ namespace ZallaNix
                             string Printers = GetListOfPrinters();
                             PrintDocument printDoc = new PrintDocument();
                             string defaultprinters = printDoc.PrinterSettings.PrinterName;
-                            HubConnection hubConnection = new HubConnection(SignalRConnectionURL);
+                            hubConnection = new HubConnection(SignalRConnectionURL);
                             IHubProxy myHubProxy = hubConnection.CreateHubProxy("MyHub");
                             hubConnection.Start().Wait();
                             strConnectionId = hubConnection.ConnectionId;
@@ -282,7 +285,7 @@ namespace ZallaNix
                 int ind = listView1.SelectedIndex;
                 if (lst_CompanyMaster != null)
                 {
-                    if (lst_CompanyMaster.Count > 0)
+                    if (lst_CompanyMaster.Count > 0 && ind >= 0)
                     {
                         Cmp_Id = Convert.ToString(lst_CompanyMaster[ind].CompanyID);
                     }
@@ -361,7 +364,7 @@ namespace ZallaNix
                     string Printers = GetListOfPrinters();
                     PrintDocument printDoc = new PrintDocument();
                     string defaultprinters = printDoc.PrinterSettings.PrinterName;
-                    HubConnection hubConnection = new HubConnection(SignalRConnectionURL);
+                    hubConnection = new HubConnection(SignalRConnectionURL);
                     IHubProxy myHubProxy = hubConnection.CreateHubProxy("MyHub");
                     hubConnection.Start().Wait();
                     strConnectionId = hubConnection.ConnectionId;
@@ -442,16 +445,13 @@ namespace ZallaNix
 
         #region Reusablefunction
 
-        private void txtEmail_KeyPress(object sender, KeyPressEventArgs e)
+        private async void txtEmail_KeyPress(object sender, KeyPressEventArgs e)
         {
             try
             {
                 if (e.KeyChar == Convert.ToChar(Keys.Return))
                 {
-                    Task.Factory.StartNew(() =>
-                    {
-                        LoginProcess(false);
-                    });
+                    await LoginProcess(false);
                 }
             }
             catch (Exception ex)
@@ -461,16 +461,13 @@ namespace ZallaNix
             }
         }
 
-        private void txtpassword_KeyPress(object sender, KeyPressEventArgs e)
+        private async void txtpassword_KeyPress(object sender, KeyPressEventArgs e)
         {
             try
             {
                 if (e.KeyChar == Convert.ToChar(Keys.Return))
                 {
-                    Task.Factory.StartNew(() =>
-                    {
-                        LoginProcess(false);
-                    });
+                    await LoginProcess(false);
                 }
             }
             catch (Exception ex)
@@ -489,21 +486,28 @@ namespace ZallaNix
 
         public void WriteLogFile(string message, string DetailedLod)
         {
+            if (isWritingLog)
+                return;
+            isWritingLog = true;
             try
             {
                 if (OSOConnectionURL != "https://printconnect.example/" && OSOConnectionURL != "http://localhost:64549/")
                 {
-                    string result = OSOConnectionURL + "Printer/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + message + "&DetailedLog=" + DetailedLod;
+                    string result = OSOConnectionURL + "Printer/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLod);
                     string strloginfo = HTTPwebrequestProcess(result);
                 }
                 else
                 {
-                    string url = OSOConnectionURL + "Home/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + message + "&DetailedLog=" + DetailedLod;
+                    string url = OSOConnectionURL + "Home/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLod);
                     string strloginfo = HTTPwebrequestProcess(url);
                 }
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                isWritingLog = false;
             }
         }
 
@@ -602,9 +606,10 @@ namespace ZallaNix
         public static bool CheckForInternetConnection()
         {
             bool CheckInternet = false;
+            int attempts = 10;
             try
             {
-                while (CheckInternet == false)
+                while (CheckInternet == false && attempts-- > 0)
                 {
                     if (NetworkInterface.GetIsNetworkAvailable())
                     {
@@ -770,7 +775,9 @@ namespace ZallaNix
                 SignalRConnectionURL = OsoUrl;
                 userId = intUserId;
                 CompanyId = CompanyID;
-                HubConnection hubConnection = new HubConnection(SignalRConnectionURL);
+                if (hubConnection != null)
+                    hubConnection.Stop();
+                hubConnection = new HubConnection(SignalRConnectionURL);
                 IHubProxy myHubProxy = hubConnection.CreateHubProxy("MyHub");
                 hubConnection.Start().Wait();
                 strConnectionId = hubConnection.ConnectionId;
@@ -983,6 +990,9 @@ namespace ZallaNix
                     }
                     using (FileStream imageFile = File.Create(path + "\\Temp\\TempImage" + filename + "\\" + filename + idx + ".png"))
                         img.Save(imageFile, System.Drawing.Imaging.ImageFormat.Png);
+                    image.Dispose();
+                    image1.Dispose();
+                    img.Dispose();
                     idx++;
                 }
 
@@ -1247,6 +1257,9 @@ namespace ZallaNix
                         }
                         using (FileStream imageFile = File.Create(path + "\\Temp\\TempImage" + filename + "\\" + filename + idx + ".png"))
                             img.Save(imageFile, System.Drawing.Imaging.ImageFormat.Png);
+                        image.Dispose();
+                        image1.Dispose();
+                        img.Dispose();
                         idx++;
                     }
 

@@ -69,8 +69,13 @@ namespace ZallaNix.Tests
             Assert.True(Ui.Run(() => login.Visible));
 
             Ui.Post(() => email.Focus());
-            Ui.Run(() => Ui.Call(login, "txtEmail_KeyPress", email, new KeyPressEventArgs('\r')));
+            Ui.Post(() => Ui.Call(login, "txtEmail_KeyPress", email, new KeyPressEventArgs('\r')));
             Assert.Equal("Please enter username and password", Ui.AnswerMessage());
+
+            // No service runs here: the failed sign-in is reported, as the button reports it.
+            Ui.Run(() => { email.Text = "ann@example.com"; password.Text = "secret"; });
+            Ui.Post(() => Ui.Call(login, "txtpassword_KeyPress", password, new KeyPressEventArgs('\r')));
+            Assert.Equal("An error occured while connecting to the server. Please login again", Ui.AnswerMessage());
             Ui.Close(login);
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 using ZallaNix.Model;
@@ -114,7 +115,8 @@ namespace ZallaNix.Tests
         public void WatchdogReconnectsOnlyWhenTheServiceLostTheClient()
         {
             SignedInAsOne();
-            Ui.Call(login, "OnTimedEvent", null, null);
+            for (int round = 0; round < 40; round++)
+                Ui.Call(login, "OnTimedEvent", null, null);
             Assert.DoesNotContain(server.Requests, r => r.StartsWith("/api/ReconnectSignalRConnection/"));
 
             Ui.Run(() => login.HTTPwebrequestProcess(server.BaseUrl + "api/DisconnectClient/1/11"));
@@ -129,6 +131,12 @@ namespace ZallaNix.Tests
             login = Ui.NewLogin(folder);
             Ui.Run(() => login.HTTPwebrequestProcess(server.BaseUrl + "api/Missing"));
             Assert.Contains(server.Records, r => r.StartsWith("log HTTPwebrequestProcess()" + server.BaseUrl + "api/Missing: ") && r.Contains("404"));
+
+            // With the service gone the error can't be logged either: the request still returns.
+            server.Dispose();
+            Task<string> request = Task.Run(() => login.HTTPwebrequestProcess(server.BaseUrl + "api/Missing"));
+            Assert.True(request.Wait(30000));
+            Assert.Equal("", request.Result);
         }
 
         [Fact]
