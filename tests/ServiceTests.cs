@@ -115,8 +115,12 @@ namespace ZallaNix.Tests
         public void WatchdogReconnectsOnlyWhenTheServiceLostTheClient()
         {
             SignedInAsOne();
-            for (int round = 0; round < 40; round++)
-                Ui.Call(login, "OnTimedEvent", null, null);
+            Task rounds = Task.Run(() =>
+            {
+                for (int round = 0; round < 40; round++)
+                    Ui.Call(login, "OnTimedEvent", null, null);
+            });
+            Assert.True(rounds.Wait(60000));
             Assert.DoesNotContain(server.Requests, r => r.StartsWith("/api/ReconnectSignalRConnection/"));
 
             Ui.Run(() => login.HTTPwebrequestProcess(server.BaseUrl + "api/DisconnectClient/1/11"));

@@ -41,8 +41,8 @@ namespace ZallaNix.Tests
 
         static Form StartUiThread()
         {
-            // Each test's Login leaves its hub connection open (Login never stops one), and each holds
-            // one of the two connections to the service that the framework allows by default.
+            // Each test's Login leaves its hub connection open (Login stops one only when the watchdog
+            // replaces it), and each holds one of the two connections per host the framework allows by default.
             ServicePointManager.DefaultConnectionLimit = 32;
             ManualResetEvent ready = new ManualResetEvent(false);
             Form created = null;
