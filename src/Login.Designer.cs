@@ -26,7 +26,7 @@ namespace ZallaNix
             this.label5 = new System.Windows.Forms.Label();
             this.Centerpnl = new System.Windows.Forms.Panel();
             this.listView1 = new System.Windows.Forms.ListBox();
-            this.Sperateline = new System.Windows.Forms.Label();
+            this.Separatorline = new System.Windows.Forms.Label();
             this.Logopicture = new System.Windows.Forms.PictureBox();
             this.Bottompnl = new System.Windows.Forms.Panel();
             this.lblbottom = new System.Windows.Forms.Label();
@@ -128,7 +128,7 @@ namespace ZallaNix
             this.Centerpnl.Anchor = System.Windows.Forms.AnchorStyles.None;
             this.Centerpnl.BackColor = System.Drawing.Color.White;
             this.Centerpnl.Controls.Add(this.listView1);
-            this.Centerpnl.Controls.Add(this.Sperateline);
+            this.Centerpnl.Controls.Add(this.Separatorline);
             this.Centerpnl.Controls.Add(this.Logopicture);
             this.Centerpnl.Location = new System.Drawing.Point(1, 47);
             this.Centerpnl.Name = "Centerpnl";
@@ -149,15 +149,15 @@ namespace ZallaNix
             this.listView1.TabIndex = 5;
             this.listView1.SelectedIndexChanged += new System.EventHandler(this.listView1_SelectedIndexChanged);
             // 
-            // Sperateline
+            // Separatorline
             // 
-            this.Sperateline.BackColor = System.Drawing.SystemColors.ActiveCaptionText;
-            this.Sperateline.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.Sperateline.Location = new System.Drawing.Point(320, 18);
-            this.Sperateline.Margin = new System.Windows.Forms.Padding(1, 0, 1, 0);
-            this.Sperateline.Name = "Sperateline";
-            this.Sperateline.Size = new System.Drawing.Size(2, 233);
-            this.Sperateline.TabIndex = 32;
+            this.Separatorline.BackColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.Separatorline.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.Separatorline.Location = new System.Drawing.Point(320, 18);
+            this.Separatorline.Margin = new System.Windows.Forms.Padding(1, 0, 1, 0);
+            this.Separatorline.Name = "Separatorline";
+            this.Separatorline.Size = new System.Drawing.Size(2, 233);
+            this.Separatorline.TabIndex = 32;
             // 
             // Logopicture
             // 
@@ -538,7 +538,7 @@ namespace ZallaNix
         private System.Windows.Forms.Label lblEmail;
         private System.Windows.Forms.Panel Centerpnl;
         private System.Windows.Forms.ListBox listView1;
-        private System.Windows.Forms.Label Sperateline;
+        private System.Windows.Forms.Label Separatorline;
         private System.Windows.Forms.PictureBox Logopicture;
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.Panel Toppnl;

@@ -250,7 +250,7 @@ namespace ZallaNix
                         if (objUserCompanyDetails.lstCompanyMapping.Count > 1)
                         {
                             userId = Convert.ToInt32(objUserCompanyDetails.UserID);
-                            EnableComapnySelection(objUserCompanyDetails.lstCompanyMapping, Email);
+                            EnableCompanySelection(objUserCompanyDetails.lstCompanyMapping, Email);
                             if (Remind)
                             {
                                 WindowState = FormWindowState.Minimized;
@@ -292,7 +292,7 @@ namespace ZallaNix
                 }
                 if (Cmp_Id != "" && Cmp_Id != null)
                 {
-                    string strresponse = FecthCompanyDetails(Cmp_Id);
+                    string strresponse = FetchCompanyDetails(Cmp_Id);
                 }
 
             }
@@ -302,7 +302,7 @@ namespace ZallaNix
             }
         }
 
-        private void EnableComapnySelection(List<CompanyMaster> lstCompanyMaster, string Email)
+        private void EnableCompanySelection(List<CompanyMaster> lstCompanyMaster, string Email)
         {
             try
             {
@@ -341,7 +341,7 @@ namespace ZallaNix
         #endregion
 
         #region ConnectionProcess
-        public string FecthCompanyDetails(string Company_ID)
+        public string FetchCompanyDetails(string Company_ID)
         {
             string strResult = string.Empty;
             try
@@ -405,7 +405,7 @@ namespace ZallaNix
             }
             catch (Exception ex)
             {
-                WriteLogFile("FecthCompanyDetails", ex.Message);
+                WriteLogFile("FetchCompanyDetails", ex.Message);
             }
             return strResult;
         }
@@ -484,7 +484,7 @@ namespace ZallaNix
             Notifi.ShowBalloonTip(5);
         }
 
-        public void WriteLogFile(string message, string DetailedLod)
+        public void WriteLogFile(string message, string DetailedLog)
         {
             if (isWritingLog)
                 return;
@@ -493,12 +493,12 @@ namespace ZallaNix
             {
                 if (OSOConnectionURL != "https://printconnect.example/" && OSOConnectionURL != "http://localhost:64549/")
                 {
-                    string result = OSOConnectionURL + "Printer/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLod);
+                    string result = OSOConnectionURL + "Printer/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLog);
                     string strloginfo = HTTPwebrequestProcess(result);
                 }
                 else
                 {
-                    string url = OSOConnectionURL + "Home/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLod);
+                    string url = OSOConnectionURL + "Home/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLog);
                     string strloginfo = HTTPwebrequestProcess(url);
                 }
             }
@@ -666,7 +666,7 @@ namespace ZallaNix
             }
         }
 
-        private void DecativateUtilityFromSite()
+        private void DeactivateUtilityFromSite()
         {
             if (File.Exists(path + "\\Temp\\TempData\\bindetail.xml"))
                 File.Delete(path + "\\Temp\\TempData\\bindetail.xml");
@@ -815,7 +815,7 @@ namespace ZallaNix
             return rtnValue;
         }
 
-        public void DecativateUtility(string UserId, string CompanyID, string OsoUrl)
+        public void DeactivateUtility(string UserId, string CompanyID, string OsoUrl)
         {
             try
             {
@@ -831,7 +831,7 @@ namespace ZallaNix
             }
             catch (Exception ex)
             {
-                WriteLogFile("DecativateUtility()", ex.Message);
+                WriteLogFile("DeactivateUtility()", ex.Message);
             }
         }
 
@@ -874,7 +874,7 @@ namespace ZallaNix
                                                     if (item.IsThermal.Trim() == "True")
                                                         for (int j = 0; j < QuantityCopy; j++)
                                                         {
-                                                            SavePdfThermalPrinter1(streamTypes[i]);
+                                                            SavePdfThermalPrinter(streamTypes[i]);
                                                         }
                                                     else
                                                         for (int j = 0; j < QuantityCopy; j++)
@@ -910,11 +910,11 @@ namespace ZallaNix
             }
         }
 
-        public void SavePdfThermalPrinter(string strRespose)
+        public void SaveEplThermalPrinter(string strResponse)
         {
             try
             {
-                string[] items = strRespose.Split('§');
+                string[] items = strResponse.Split('§');
                 bool isSuccess = false;
                 string filename = string.Empty;
                 for (int i = 0; i < items.Length; i++)
@@ -948,7 +948,7 @@ namespace ZallaNix
             }
             catch (Exception ex)
             {
-                WriteLogFile("SavePdfThermalPrinter()", ex.Message);
+                WriteLogFile("SaveEplThermalPrinter()", ex.Message);
             }
         }
 
@@ -1039,7 +1039,7 @@ namespace ZallaNix
                 }
                 else
                 {
-                    if (CheckPrinterExiststance(printDoc.PrinterSettings.PrinterName))
+                    if (IsPrinterOnline(printDoc.PrinterSettings.PrinterName))
                     {
                         float width = Convert.ToSingle(labelWidth);
 
@@ -1100,7 +1100,7 @@ namespace ZallaNix
             }
         }
 
-        public bool CheckPrinterExiststance(string printerName)
+        public bool IsPrinterOnline(string printerName)
         {
             try
             {
@@ -1126,16 +1126,16 @@ namespace ZallaNix
             catch (Exception ex)
             {
                 // "Unable to check if printer is available or not. Maybe the WMI service is not running."
-                WriteLogFile("CheckPrinterExiststance()", ex.Message);
+                WriteLogFile("IsPrinterOnline()", ex.Message);
                 return false;
             }
         }
 
-        private void UpdateSuccessErrorStatus(string Id, string PrintJobId, string message, string DetailedLod)
+        private void UpdateSuccessErrorStatus(string Id, string PrintJobId, string message, string DetailedLog)
         {
             try
             {
-                string Url = OSOConnectionURL + "Printer/UpdatePrintSuccessError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&printJobId=" + PrintJobId + "&Id=" + Id + "&message=" + message + "&DetailedLog=" + DetailedLod;
+                string Url = OSOConnectionURL + "Printer/UpdatePrintSuccessError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&printJobId=" + PrintJobId + "&Id=" + Id + "&message=" + message + "&DetailedLog=" + DetailedLog;
                 string rResult = HTTPwebrequestProcess(Url);
             }
             catch (Exception ex)
@@ -1210,11 +1210,11 @@ namespace ZallaNix
         {
             txtEmail.Text = "";
         }
-        public void SavePdfThermalPrinter1(string strRespose)
+        public void SavePdfThermalPrinter(string strResponse)
         {
             try
             {
-                string[] items = strRespose.Split('§');
+                string[] items = strResponse.Split('§');
                 bool isSuccess = false;
                 string filename = string.Empty;
                 for (int i = 0; i < items.Length; i++)

@@ -55,7 +55,7 @@ namespace ZallaNix
         {
             try
             {
-                LoginForm.DecativateUtility(UserId, CompanyId, OsoUrl);
+                LoginForm.DeactivateUtility(UserId, CompanyId, OsoUrl);
                 Application.Restart();
             }
             catch (Exception ex)

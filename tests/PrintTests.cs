@@ -114,7 +114,7 @@ namespace ZallaNix.Tests
             Ui.SetField(login, "Printers_Name", "Label");
             Ui.SetField(login, "printJobId", "J7");
             string[] before = Jobs();
-            login.SavePdfThermalPrinter(Convert.ToBase64String(Encoding.ASCII.GetBytes("N\nA20,20,0,3,1,1,N,\"Ready\"\nP1\n")));
+            login.SaveEplThermalPrinter(Convert.ToBase64String(Encoding.ASCII.GetBytes("N\nA20,20,0,3,1,1,N,\"Ready\"\nP1\n")));
             Assert.Equal("N\nA20,20,0,3,1,1,N,\"Ready\"\nP1\n", File.ReadAllText(NewJobs(before, 1).Single()));
             Assert.Contains(server.Records, r => r.StartsWith("status J7: Successfully sent to the Printer:Label from Machine:"));
         }

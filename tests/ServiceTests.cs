@@ -106,7 +106,7 @@ namespace ZallaNix.Tests
             Ui.Run(() => settings.Close());
 
             // What Deactivate does before Application.Restart, which would restart the test host.
-            Ui.Run(() => login.DecativateUtility("1", "11", server.BaseUrl));
+            Ui.Run(() => login.DeactivateUtility("1", "11", server.BaseUrl));
             Assert.Equal("0", Ui.Run(() => login.SettingonLoad("1", "11", server.BaseUrl)));
             Assert.False(File.Exists(SavedFile("bindetail.xml")));
         }

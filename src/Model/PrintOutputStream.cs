@@ -2,7 +2,7 @@ namespace ZallaNix.Model
 {
     /// <summary>
     /// Every field is private and reached only through its property, so anything reading public
-    /// members sees property names, such as Width1 rather than Width.
+    /// members sees property names, such as Width1 rather than width.
     /// </summary>
     public class PrintOutputStream
     {
@@ -18,7 +18,7 @@ namespace ZallaNix.Model
         string id;
         string printerName;
         string memoryStream;
-        string Width;
+        string width;
         string height;
         string isThermal;
         string printLabelName;
@@ -79,8 +79,8 @@ namespace ZallaNix.Model
         /// </summary>
         public string Width1
         {
-            get { return Width; }
-            set { Width = value; }
+            get { return width; }
+            set { width = value; }
         }
         public string Height
         {
