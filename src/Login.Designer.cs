@@ -21,11 +21,11 @@ namespace ZallaNix
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Login));
             this.panelmain = new System.Windows.Forms.Panel();
             this.pnlCenter = new System.Windows.Forms.Panel();
-            this.panel5 = new System.Windows.Forms.Panel();
+            this.pnlCompany = new System.Windows.Forms.Panel();
             this.Mainpnl = new System.Windows.Forms.Panel();
             this.label5 = new System.Windows.Forms.Label();
             this.Centerpnl = new System.Windows.Forms.Panel();
-            this.listView1 = new System.Windows.Forms.ListBox();
+            this.lstCompanies = new System.Windows.Forms.ListBox();
             this.Separatorline = new System.Windows.Forms.Label();
             this.Logopicture = new System.Windows.Forms.PictureBox();
             this.Bottompnl = new System.Windows.Forms.Panel();
@@ -39,8 +39,8 @@ namespace ZallaNix
             this.logopictureBox = new System.Windows.Forms.PictureBox();
             this.loginpanel = new System.Windows.Forms.Panel();
             this.Remindme = new System.Windows.Forms.CheckBox();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnShowPassword = new System.Windows.Forms.Button();
+            this.btnClearEmail = new System.Windows.Forms.Button();
             this.lblStatus = new System.Windows.Forms.Label();
             this.btnlogin = new System.Windows.Forms.Button();
             this.txtpassword = new MetroFramework.Controls.MetroTextBox();
@@ -52,10 +52,10 @@ namespace ZallaNix
             this.btnminimize = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
             this.lblAppName = new System.Windows.Forms.Label();
-            this.Notifi = new System.Windows.Forms.NotifyIcon(this.components);
+            this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.panelmain.SuspendLayout();
             this.pnlCenter.SuspendLayout();
-            this.panel5.SuspendLayout();
+            this.pnlCompany.SuspendLayout();
             this.Mainpnl.SuspendLayout();
             this.Centerpnl.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.Logopicture)).BeginInit();
@@ -82,23 +82,23 @@ namespace ZallaNix
             this.pnlCenter.BackColor = System.Drawing.Color.White;
             this.pnlCenter.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.pnlCenter.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.pnlCenter.Controls.Add(this.panel5);
+            this.pnlCenter.Controls.Add(this.pnlCompany);
             this.pnlCenter.Controls.Add(this.Logopanel);
             this.pnlCenter.Location = new System.Drawing.Point(0, 42);
             this.pnlCenter.Name = "pnlCenter";
             this.pnlCenter.Size = new System.Drawing.Size(821, 438);
             this.pnlCenter.TabIndex = 30;
             // 
-            // panel5
+            // pnlCompany
             // 
-            this.panel5.BackColor = System.Drawing.Color.White;
-            this.panel5.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.panel5.Controls.Add(this.Mainpnl);
-            this.panel5.Location = new System.Drawing.Point(0, 0);
-            this.panel5.Name = "panel5";
-            this.panel5.Size = new System.Drawing.Size(821, 436);
-            this.panel5.TabIndex = 14;
-            this.panel5.Visible = false;
+            this.pnlCompany.BackColor = System.Drawing.Color.White;
+            this.pnlCompany.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pnlCompany.Controls.Add(this.Mainpnl);
+            this.pnlCompany.Location = new System.Drawing.Point(0, 0);
+            this.pnlCompany.Name = "pnlCompany";
+            this.pnlCompany.Size = new System.Drawing.Size(821, 436);
+            this.pnlCompany.TabIndex = 14;
+            this.pnlCompany.Visible = false;
             // 
             // Mainpnl
             // 
@@ -127,7 +127,7 @@ namespace ZallaNix
             // 
             this.Centerpnl.Anchor = System.Windows.Forms.AnchorStyles.None;
             this.Centerpnl.BackColor = System.Drawing.Color.White;
-            this.Centerpnl.Controls.Add(this.listView1);
+            this.Centerpnl.Controls.Add(this.lstCompanies);
             this.Centerpnl.Controls.Add(this.Separatorline);
             this.Centerpnl.Controls.Add(this.Logopicture);
             this.Centerpnl.Location = new System.Drawing.Point(1, 47);
@@ -135,19 +135,19 @@ namespace ZallaNix
             this.Centerpnl.Size = new System.Drawing.Size(733, 259);
             this.Centerpnl.TabIndex = 31;
             // 
-            // listView1
+            // lstCompanies
             // 
-            this.listView1.BackColor = System.Drawing.Color.White;
-            this.listView1.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.listView1.Font = new System.Drawing.Font("Tahoma", 12F);
-            this.listView1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(101)))), ((int)(((byte)(183)))), ((int)(((byte)(88)))));
-            this.listView1.FormattingEnabled = true;
-            this.listView1.ItemHeight = 24;
-            this.listView1.Location = new System.Drawing.Point(344, 29);
-            this.listView1.Name = "listView1";
-            this.listView1.Size = new System.Drawing.Size(350, 192);
-            this.listView1.TabIndex = 5;
-            this.listView1.SelectedIndexChanged += new System.EventHandler(this.listView1_SelectedIndexChanged);
+            this.lstCompanies.BackColor = System.Drawing.Color.White;
+            this.lstCompanies.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.lstCompanies.Font = new System.Drawing.Font("Tahoma", 12F);
+            this.lstCompanies.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(101)))), ((int)(((byte)(183)))), ((int)(((byte)(88)))));
+            this.lstCompanies.FormattingEnabled = true;
+            this.lstCompanies.ItemHeight = 24;
+            this.lstCompanies.Location = new System.Drawing.Point(344, 29);
+            this.lstCompanies.Name = "lstCompanies";
+            this.lstCompanies.Size = new System.Drawing.Size(350, 192);
+            this.lstCompanies.TabIndex = 5;
+            this.lstCompanies.SelectedIndexChanged += new System.EventHandler(this.lstCompanies_SelectedIndexChanged);
             // 
             // Separatorline
             // 
@@ -269,8 +269,8 @@ namespace ZallaNix
             // 
             this.loginpanel.BackColor = System.Drawing.SystemColors.ControlLightLight;
             this.loginpanel.Controls.Add(this.Remindme);
-            this.loginpanel.Controls.Add(this.button2);
-            this.loginpanel.Controls.Add(this.button1);
+            this.loginpanel.Controls.Add(this.btnShowPassword);
+            this.loginpanel.Controls.Add(this.btnClearEmail);
             this.loginpanel.Controls.Add(this.lblStatus);
             this.loginpanel.Controls.Add(this.btnlogin);
             this.loginpanel.Controls.Add(this.txtpassword);
@@ -295,29 +295,29 @@ namespace ZallaNix
             this.Remindme.Text = "Remember Me";
             this.Remindme.UseVisualStyleBackColor = true;
             // 
-            // button2
+            // btnShowPassword
             // 
-            this.button2.Font = new System.Drawing.Font("Times New Roman", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button2.Location = new System.Drawing.Point(292, 139);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(31, 25);
-            this.button2.TabIndex = 0;
-            this.button2.Text = "🔒";
-            this.button2.TextAlign = System.Drawing.ContentAlignment.TopCenter;
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.btnShowPassword.Font = new System.Drawing.Font("Times New Roman", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnShowPassword.Location = new System.Drawing.Point(292, 139);
+            this.btnShowPassword.Name = "btnShowPassword";
+            this.btnShowPassword.Size = new System.Drawing.Size(31, 25);
+            this.btnShowPassword.TabIndex = 0;
+            this.btnShowPassword.Text = "🔒";
+            this.btnShowPassword.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this.btnShowPassword.UseVisualStyleBackColor = true;
+            this.btnShowPassword.Click += new System.EventHandler(this.btnShowPassword_Click);
             // 
-            // button1
+            // btnClearEmail
             // 
-            this.button1.BackColor = System.Drawing.SystemColors.ControlLight;
-            this.button1.Font = new System.Drawing.Font("Times New Roman", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button1.Location = new System.Drawing.Point(292, 77);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(31, 25);
-            this.button1.TabIndex = 1;
-            this.button1.Text = "X";
-            this.button1.UseVisualStyleBackColor = false;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnClearEmail.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.btnClearEmail.Font = new System.Drawing.Font("Times New Roman", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnClearEmail.Location = new System.Drawing.Point(292, 77);
+            this.btnClearEmail.Name = "btnClearEmail";
+            this.btnClearEmail.Size = new System.Drawing.Size(31, 25);
+            this.btnClearEmail.TabIndex = 1;
+            this.btnClearEmail.Text = "X";
+            this.btnClearEmail.UseVisualStyleBackColor = false;
+            this.btnClearEmail.Click += new System.EventHandler(this.btnClearEmail_Click);
             // 
             // lblStatus
             // 
@@ -469,11 +469,11 @@ namespace ZallaNix
             this.lblAppName.TabIndex = 10;
             this.lblAppName.Text = "TorreTo Printer Connect";
             // 
-            // Notifi
+            // notifyIcon
             // 
-            this.Notifi.Icon = ((System.Drawing.Icon)(resources.GetObject("Notifi.Icon")));
-            this.Notifi.Text = "Torreto";
-            this.Notifi.Visible = true;
+            this.notifyIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon.Icon")));
+            this.notifyIcon.Text = "Torreto";
+            this.notifyIcon.Visible = true;
             // 
             // Login
             // 
@@ -492,7 +492,7 @@ namespace ZallaNix
             this.Shown += new System.EventHandler(this.LoginPage_Shown);
             this.panelmain.ResumeLayout(false);
             this.pnlCenter.ResumeLayout(false);
-            this.panel5.ResumeLayout(false);
+            this.pnlCompany.ResumeLayout(false);
             this.Mainpnl.ResumeLayout(false);
             this.Centerpnl.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.Logopicture)).EndInit();
@@ -527,9 +527,9 @@ namespace ZallaNix
         private System.Windows.Forms.Label lblStatus;
         private MetroFramework.Controls.MetroTextBox txtpassword;
         private MetroFramework.Controls.MetroTextBox txtEmail;
-        private System.Windows.Forms.NotifyIcon Notifi;
+        private System.Windows.Forms.NotifyIcon notifyIcon;
         private System.Windows.Forms.Panel Logopanel;
-        private System.Windows.Forms.Panel panel5;
+        private System.Windows.Forms.Panel pnlCompany;
         private System.Windows.Forms.Panel Mainpnl;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Panel Bottompnl;
@@ -537,14 +537,14 @@ namespace ZallaNix
         private System.Windows.Forms.Button btnSignOut;
         private System.Windows.Forms.Label lblEmail;
         private System.Windows.Forms.Panel Centerpnl;
-        private System.Windows.Forms.ListBox listView1;
+        private System.Windows.Forms.ListBox lstCompanies;
         private System.Windows.Forms.Label Separatorline;
         private System.Windows.Forms.PictureBox Logopicture;
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.Panel Toppnl;
         private System.Windows.Forms.Label lblTop;
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnShowPassword;
+        private System.Windows.Forms.Button btnClearEmail;
         private System.Windows.Forms.CheckBox Remindme;
     }
 }

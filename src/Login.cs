@@ -62,7 +62,7 @@ namespace ZallaNix
         public Login()
         {
             InitializeComponent();
-            Notifi.Visible = false;
+            notifyIcon.Visible = false;
         }
 
         private void Login_Load(object sender, EventArgs e)
@@ -277,12 +277,12 @@ namespace ZallaNix
 
         #region CompanyProcess
 
-        private void listView1_SelectedIndexChanged(object sender, EventArgs e)
+        private void lstCompanies_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
                 string Cmp_Id = "";
-                int ind = listView1.SelectedIndex;
+                int ind = lstCompanies.SelectedIndex;
                 if (lst_CompanyMaster != null)
                 {
                     if (lst_CompanyMaster.Count > 0 && ind >= 0)
@@ -306,17 +306,17 @@ namespace ZallaNix
         {
             try
             {
-                this.Invoke(new MethodInvoker(() => { Logopanel.Visible = false; panel5.Visible = true; lblEmail.Text = Email; }));
+                this.Invoke(new MethodInvoker(() => { Logopanel.Visible = false; pnlCompany.Visible = true; lblEmail.Text = Email; }));
 
                 lst_CompanyMaster = lstCompanyMaster;
                 if (lstCompanyMaster != null)
                 {
                     if (lstCompanyMaster.Count > 0)
                     {
-                        this.Invoke(new MethodInvoker(() => { listView1.Items.Clear(); }));
+                        this.Invoke(new MethodInvoker(() => { lstCompanies.Items.Clear(); }));
                         foreach (var obj in lstCompanyMaster)
                         {
-                            this.Invoke(new MethodInvoker(() => { listView1.Items.Add(obj.CompanyName); }));
+                            this.Invoke(new MethodInvoker(() => { lstCompanies.Items.Add(obj.CompanyName); }));
                         }
                     }
                 }
@@ -334,7 +334,7 @@ namespace ZallaNix
                 if (File.Exists(path + "\\Temp\\TempData\\bindetail.xml"))
                     File.Delete(path + "\\Temp\\TempData\\bindetail.xml");
                 Logopanel.Visible = true;
-                panel5.Visible = false;
+                pnlCompany.Visible = false;
             }
         }
 
@@ -393,7 +393,7 @@ namespace ZallaNix
                     else
                     {
                         Logopanel.Visible = true;
-                        panel5.Visible = false;
+                        pnlCompany.Visible = false;
                         MessageBox.Show("Already logged in with another machine disconnect and try again", AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     strResult = "20";
@@ -479,9 +479,9 @@ namespace ZallaNix
 
         public void ShowLog(string errorMessage)
         {
-            Notifi.Visible = true;
-            Notifi.BalloonTipText = errorMessage;
-            Notifi.ShowBalloonTip(5);
+            notifyIcon.Visible = true;
+            notifyIcon.BalloonTipText = errorMessage;
+            notifyIcon.ShowBalloonTip(5);
         }
 
         public void WriteLogFile(string message, string DetailedLog)
@@ -719,12 +719,12 @@ namespace ZallaNix
         {
             try
             {
-                Notifi.Visible = true;
+                notifyIcon.Visible = true;
                 System.Windows.Forms.ContextMenu contextmenu = new System.Windows.Forms.ContextMenu();
                 System.Windows.Forms.MenuItem SettingApp = new System.Windows.Forms.MenuItem("Settings");
                 System.Windows.Forms.MenuItem ExitApp = new System.Windows.Forms.MenuItem("Exit");
                 contextmenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { SettingApp, ExitApp });
-                Notifi.ContextMenu = contextmenu;
+                notifyIcon.ContextMenu = contextmenu;
                 SettingApp.Click += new System.EventHandler(SettingApp_Click);
                 ExitApp.Click += new System.EventHandler(ExitApp_Click);
             }
@@ -1194,7 +1194,7 @@ namespace ZallaNix
         }
 
         #endregion     
-       private void button2_Click(object sender, EventArgs e)
+       private void btnShowPassword_Click(object sender, EventArgs e)
         {
             if (txtpassword.PasswordChar == '●')
             {
@@ -1206,7 +1206,7 @@ namespace ZallaNix
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnClearEmail_Click(object sender, EventArgs e)
         {
             txtEmail.Text = "";
         }

@@ -13,7 +13,7 @@ namespace ZallaNix.Tests
             Assert.True(Ui.Run(() => login.Visible));
             Assert.NotNull(Ui.Field<PictureBox>(login, "Logopicture").Image);
             Assert.NotNull(Ui.Field<PictureBox>(login, "logopictureBox").Image);
-            Assert.NotNull(Ui.Field<NotifyIcon>(login, "Notifi").Icon);
+            Assert.NotNull(Ui.Field<NotifyIcon>(login, "notifyIcon").Icon);
             Assert.NotNull(login.Icon);
             Ui.Close(login);
         }
@@ -58,8 +58,8 @@ namespace ZallaNix.Tests
             Ui.Run(() =>
             {
                 email.Text = "ann@example.com";
-                Ui.Field<Button>(login, "button1").PerformClick();
-                Ui.Field<Button>(login, "button2").PerformClick();
+                Ui.Field<Button>(login, "btnClearEmail").PerformClick();
+                Ui.Field<Button>(login, "btnShowPassword").PerformClick();
             });
             Assert.Equal("", Ui.Run(() => email.Text));
             Assert.Equal('\0', Ui.Run(() => password.PasswordChar));

@@ -39,7 +39,7 @@ namespace ZallaNix.Tests
             Assert.Equal(remember, File.Exists(SavedFile("ReminDetial.xml")));
             WaitForWatchdog();
             Assert.False(Ui.Run(() => login.Visible));
-            Assert.Equal(new[] { "Settings", "Exit" }, Ui.Run(() => Ui.Field<NotifyIcon>(login, "Notifi").ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray()));
+            Assert.Equal(new[] { "Settings", "Exit" }, Ui.Run(() => Ui.Field<NotifyIcon>(login, "notifyIcon").ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text).ToArray()));
         }
 
         [Fact]
@@ -47,8 +47,8 @@ namespace ZallaNix.Tests
         {
             server.MarkPaid(22);
             SignIn("two@example.com", "secret2");
-            ListBox list = Ui.Field<ListBox>(login, "listView1");
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "panel5").Visible && list.Items.Count == 2));
+            ListBox list = Ui.Field<ListBox>(login, "lstCompanies");
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "pnlCompany").Visible && list.Items.Count == 2));
             Assert.Equal(new[] { "North Depot", "South Depot" }, Ui.Run(() => list.Items.Cast<string>().ToArray()));
 
             Ui.Post(() => list.SelectedIndex = 0);
@@ -63,11 +63,11 @@ namespace ZallaNix.Tests
         {
             server.MarkPaid(21);
             SignIn("two@example.com", "secret2");
-            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "panel5").Visible));
+            Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "pnlCompany").Visible));
             Ui.Post(() => Ui.Field<Button>(login, "btnSignOut").PerformClick());
             Assert.Equal("Are you sure, do you want to sign out", Ui.AnswerMessage(DialogResult.Yes));
             Ui.WaitUntil(() => Ui.Run(() => Ui.Field<Panel>(login, "Logopanel").Visible));
-            Assert.False(Ui.Run(() => Ui.Field<Panel>(login, "panel5").Visible));
+            Assert.False(Ui.Run(() => Ui.Field<Panel>(login, "pnlCompany").Visible));
             Assert.False(File.Exists(SavedFile("bindetail.xml")));
         }
 
