@@ -213,7 +213,7 @@ namespace ZallaNix
                             PrintDocument printDoc = new PrintDocument();
                             string defaultprinters = printDoc.PrinterSettings.PrinterName;
                             hubConnection = new HubConnection(SignalRConnectionURL);
-                            IHubProxy myHubProxy = hubConnection.CreateHubProxy("MyHub");
+                            hubConnection.CreateHubProxy("MyHub");
                             hubConnection.Start().Wait();
                             strConnectionId = hubConnection.ConnectionId;
                             hubConnection.Received += FetchDetails;
@@ -292,7 +292,7 @@ namespace ZallaNix
                 }
                 if (Cmp_Id != "" && Cmp_Id != null)
                 {
-                    string strresponse = FetchCompanyDetails(Cmp_Id);
+                    FetchCompanyDetails(Cmp_Id);
                 }
 
             }
@@ -365,7 +365,7 @@ namespace ZallaNix
                     PrintDocument printDoc = new PrintDocument();
                     string defaultprinters = printDoc.PrinterSettings.PrinterName;
                     hubConnection = new HubConnection(SignalRConnectionURL);
-                    IHubProxy myHubProxy = hubConnection.CreateHubProxy("MyHub");
+                    hubConnection.CreateHubProxy("MyHub");
                     hubConnection.Start().Wait();
                     strConnectionId = hubConnection.ConnectionId;
                     hubConnection.Received += FetchDetails;
@@ -494,12 +494,12 @@ namespace ZallaNix
                 if (OSOConnectionURL != "https://printconnect.example/" && OSOConnectionURL != "http://localhost:64549/")
                 {
                     string result = OSOConnectionURL + "Printer/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLog);
-                    string strloginfo = HTTPwebrequestProcess(result);
+                    HTTPwebrequestProcess(result);
                 }
                 else
                 {
                     string url = OSOConnectionURL + "Home/LoggerError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&message=" + Uri.EscapeDataString(message) + "&DetailedLog=" + Uri.EscapeDataString(DetailedLog);
-                    string strloginfo = HTTPwebrequestProcess(url);
+                    HTTPwebrequestProcess(url);
                 }
             }
             catch (Exception)
@@ -537,7 +537,7 @@ namespace ZallaNix
                 {
                     httpClient.BaseAddress = new Uri(Url);
                     string serializedValues = JsonConvert.SerializeObject(objPrinterList);
-                    HttpContent httpContent = new System.Net.Http.StringContent(serializedValues, Encoding.UTF8, "application/json");
+                    HttpContent httpContent = new StringContent(serializedValues, Encoding.UTF8, "application/json");
                     Task<HttpResponseMessage> responseMessage = httpClient.PostAsync(Url, httpContent);
                     responseMessage.Wait();
                     HttpResponseMessage response = responseMessage.Result;
@@ -545,7 +545,7 @@ namespace ZallaNix
                     {
                         Task<string> result = response.Content.ReadAsStringAsync();
                         result.Wait();
-                        strResult = Convert.ToString(result.Result);
+                        strResult = result.Result;
                     }
                 }
             }
@@ -553,7 +553,7 @@ namespace ZallaNix
             {
                 throw ex;
             }
-            return strResult.ToString();
+            return strResult;
         }
 
         public string HTTPwebrequestProcess(string url)
@@ -570,10 +570,8 @@ namespace ZallaNix
                     httpWebRequest.Method = "POST";
                     httpWebRequest.ContentLength = 0;
                     Encoding encoding = Encoding.GetEncoding("utf-8");
-                    HttpWebResponse httpResponse = null;
-                    httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                    Stream responseStream = null;
-                    responseStream = httpResponse.GetResponseStream();
+                    HttpWebResponse httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                    Stream responseStream = httpResponse.GetResponseStream();
                     StreamReader streamReader = new StreamReader(responseStream, encoding, true);
                     strResult = streamReader.ReadToEnd();
                     httpResponse.Close();
@@ -649,7 +647,7 @@ namespace ZallaNix
                 if (!string.IsNullOrEmpty(model))
                 {
                     string[] modelT = model.Split('§');
-                    type = modelT[0].ToString();
+                    type = modelT[0];
                     if (type.Trim() == "Labels" || type.Trim() == "DispatchLabels")
                     {
                         FetchMemoryStream();
@@ -720,10 +718,10 @@ namespace ZallaNix
             try
             {
                 notifyIcon.Visible = true;
-                System.Windows.Forms.ContextMenu contextmenu = new System.Windows.Forms.ContextMenu();
-                System.Windows.Forms.MenuItem SettingApp = new System.Windows.Forms.MenuItem("Settings");
-                System.Windows.Forms.MenuItem ExitApp = new System.Windows.Forms.MenuItem("Exit");
-                contextmenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { SettingApp, ExitApp });
+                ContextMenu contextmenu = new ContextMenu();
+                MenuItem SettingApp = new MenuItem("Settings");
+                MenuItem ExitApp = new MenuItem("Exit");
+                contextmenu.MenuItems.AddRange(new MenuItem[] { SettingApp, ExitApp });
                 notifyIcon.ContextMenu = contextmenu;
                 SettingApp.Click += new System.EventHandler(SettingApp_Click);
                 ExitApp.Click += new System.EventHandler(ExitApp_Click);
@@ -755,7 +753,7 @@ namespace ZallaNix
             try
             {
                 string url = OSOConnectionURL + "api/DisconnectClient/" + userId + "/" + CompanyId;
-                string result = HTTPwebrequestProcess(url);
+                HTTPwebrequestProcess(url);
                 if (File.Exists(path + "\\Temp\\TempData\\bindetail.xml"))
                     File.Delete(path + "\\Temp\\TempData\\bindetail.xml");
                 Application.Exit();
@@ -778,7 +776,7 @@ namespace ZallaNix
                 if (hubConnection != null)
                     hubConnection.Stop();
                 hubConnection = new HubConnection(SignalRConnectionURL);
-                IHubProxy myHubProxy = hubConnection.CreateHubProxy("MyHub");
+                hubConnection.CreateHubProxy("MyHub");
                 hubConnection.Start().Wait();
                 strConnectionId = hubConnection.ConnectionId;
                 hubConnection.Received += FetchDetails;
@@ -826,7 +824,7 @@ namespace ZallaNix
                     OSOConnectionURL = OsoUrl;
                     SignalRConnectionURL = OsoUrl;
                     string Url = OSOConnectionURL + "api/DeactivateUtility/" + UserId + "/" + CompanyID;
-                    string result = HTTPwebrequestProcess(Url);
+                    HTTPwebrequestProcess(Url);
                 }
             }
             catch (Exception ex)
@@ -924,9 +922,9 @@ namespace ZallaNix
                         Directory.CreateDirectory(path + "\\Temp");
 
                     filename = DateTime.Now.Day + "_" + DateTime.Now.Month + "_" + DateTime.Now.Year + "_" + DateTime.Now.Hour + "_" + DateTime.Now.Minute + "_" + DateTime.Now.Second + "_" + DateTime.Now.Millisecond;
-                    string content = System.Text.Encoding.ASCII.GetString(MemoryStreamBytes);
+                    string content = Encoding.ASCII.GetString(MemoryStreamBytes);
                     // Write the string to a file.
-                    System.IO.StreamWriter file = new System.IO.StreamWriter(path + "\\Temp\\" + filename + ".epl");
+                    StreamWriter file = new StreamWriter(path + "\\Temp\\" + filename + ".epl");
                     file.Write(content);
                     file.Flush();
                     file.Close();
@@ -1136,7 +1134,7 @@ namespace ZallaNix
             try
             {
                 string Url = OSOConnectionURL + "Printer/UpdatePrintSuccessError/?UserId=" + userId + "&CompanyId=" + CompanyId + "&printJobId=" + PrintJobId + "&Id=" + Id + "&message=" + message + "&DetailedLog=" + DetailedLog;
-                string rResult = HTTPwebrequestProcess(Url);
+                HTTPwebrequestProcess(Url);
             }
             catch (Exception ex)
             {
