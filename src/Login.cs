@@ -50,9 +50,10 @@ namespace ZallaNix
         int QuantityCopy = 0;
         string Label_path = string.Empty;
         int PrintSuccessError = -1;
-        string OSOCompanyConnectionURL = ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://printconnect.example/";
-        string OSOConnectionURL = ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://printconnect.example/";
-        string SignalRConnectionURL = ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://printconnect.example/";
+        static readonly string ServiceUrl = ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://printconnect.example/";
+        string OSOCompanyConnectionURL = ServiceUrl;
+        string OSOConnectionURL = ServiceUrl;
+        string SignalRConnectionURL = ServiceUrl;
         List<CompanyMaster> lst_CompanyMaster = new List<CompanyMaster>();
 
         #endregion
